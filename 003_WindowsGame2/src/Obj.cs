@@ -8,7 +8,7 @@ using FarseerGames.FarseerPhysics.Factories;
 
 using WindowsGame2.Materials;
 
-namespace WindowsGame2
+namespace WindowsGame2.Objs
 {
     /// <summary>
     /// すべてのオブジェは、自由に動くものでも、

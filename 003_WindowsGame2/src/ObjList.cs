@@ -14,7 +14,9 @@ namespace WindowsGame2
 		public enum ObjType
 		{
 			Stage,
-			Create
+			Create,
+			Obj,
+			UI
 		}
 
 		private List<Objs.Obj> stageObjs;

@@ -413,8 +413,8 @@ namespace FarseerGames.FarseerPhysics.Collisions
                 contacts.Add(new Contact
                 {
                     A = a.Body, B = b.Body, Point = p, Normal = normal, Depth = depth,
-                    Restitution = Math.Max(a.RestitutionCoefficient, b.RestitutionCoefficient),
-                    Friction = (float)Math.Sqrt(a.FrictionCoefficient * b.FrictionCoefficient)
+                    Restitution = (a.RestitutionCoefficient + b.RestitutionCoefficient) / 2f,
+                    Friction = (a.FrictionCoefficient + b.FrictionCoefficient) / 2f
                 });
             }
         }

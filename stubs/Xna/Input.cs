@@ -72,16 +72,18 @@ namespace Microsoft.Xna.Framework.Input
     {
         internal static System.Windows.Forms.Control Window;
         internal static int Wheel;
-        internal static System.Windows.Forms.MouseButtons Buttons;
+        /// <summary>Buttons pressed since the last GetState, so a click shorter than a frame still counts.</summary>
+        internal static System.Windows.Forms.MouseButtons Pressed;
         internal static readonly HashSet<Keys> Held = new HashSet<Keys>();
+        /// <summary>Keys pressed since the last GetState, so a tap shorter than a frame still counts.</summary>
+        internal static readonly HashSet<Keys> Tapped = new HashSet<Keys>();
 
         internal static void Attach(System.Windows.Forms.Control window)
         {
             Window = window;
-            window.MouseDown += (s, e) => Buttons |= e.Button;
-            window.MouseUp += (s, e) => Buttons &= ~e.Button;
+            window.MouseDown += (s, e) => Pressed |= e.Button;
             window.MouseWheel += (s, e) => Wheel += e.Delta;
-            window.KeyDown += (s, e) => { lock (Held) Held.Add((Keys)(int)e.KeyCode); e.Handled = true; };
+            window.KeyDown += (s, e) => { lock (Held) { Held.Add((Keys)(int)e.KeyCode); Tapped.Add((Keys)(int)e.KeyCode); } e.Handled = true; };
             window.KeyUp += (s, e) => { lock (Held) Held.Remove((Keys)(int)e.KeyCode); };
             window.LostFocus += (s, e) => { lock (Held) Held.Clear(); };
         }
@@ -98,7 +100,8 @@ namespace Microsoft.Xna.Framework.Input
                 return new MouseState();
             }
             System.Drawing.Point p = window.PointToClient(System.Windows.Forms.Control.MousePosition);
-            System.Windows.Forms.MouseButtons b = WindowInput.Buttons;
+            System.Windows.Forms.MouseButtons b = System.Windows.Forms.Control.MouseButtons | WindowInput.Pressed;
+            WindowInput.Pressed = System.Windows.Forms.MouseButtons.None;
             return new MouseState(p.X, p.Y, WindowInput.Wheel,
                 Is(b, System.Windows.Forms.MouseButtons.Left), Is(b, System.Windows.Forms.MouseButtons.Middle),
                 Is(b, System.Windows.Forms.MouseButtons.Right), Is(b, System.Windows.Forms.MouseButtons.XButton1),
@@ -117,7 +120,9 @@ namespace Microsoft.Xna.Framework.Input
         {
             lock (WindowInput.Held)
             {
-                return new KeyboardState(WindowInput.Held.ToArray());
+                KeyboardState state = new KeyboardState(WindowInput.Held.Union(WindowInput.Tapped).ToArray());
+                WindowInput.Tapped.Clear();
+                return state;
             }
         }
     }

@@ -10,6 +10,7 @@ using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics.Mathematics;
 using FarseerGames.FarseerPhysics.Dynamics;
 using FarseerGames.FarseerPhysics.Dynamics.Springs;
+using WindowsGame2.Objs;
 
 namespace WindowsGame2.Cursors
 {

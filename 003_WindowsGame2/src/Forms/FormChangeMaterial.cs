@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using WindowsGame2.Materials;
-using WindowsGame2.StageObjs;
+using WindowsGame2.Objs;
 
 namespace WindowsGame2.Forms
 {

@@ -14,10 +14,10 @@ namespace WindowsGame2.Screens
     /// </summary>
     public class EditMenuScreen:Screen
     {
-        private int MENU_WIDTH;
-        private int BUTTON_WIDTH;
-        private int BUTTON_HEIGHT;
-        private int BUTTON_HEIGHT_DIFF;
+        private int MENU_WIDTH = 300;
+        private int BUTTON_WIDTH = 250;
+        private int BUTTON_HEIGHT = 100;
+        private int BUTTON_HEIGHT_DIFF = 30;
         private bool isDisplay;
 
         public bool IsDisplay
@@ -29,14 +29,14 @@ namespace WindowsGame2.Screens
 
         private StageEditScreen stageEditScreen;
         private List<Button> buttons;
-        private SaveData saveData;
+        private SaveData saveData = new SaveData();
 
         public bool IsUpdate
         {
             get { return isUpdate; }
             set { isUpdate = value; }
         }
-        private bool isUpdate;
+        private bool isUpdate = true;
 
         /// <summary>
         /// The buttons are stacked vertically. Each one after the first takes the X of the previous

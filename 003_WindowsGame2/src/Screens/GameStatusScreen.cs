@@ -1,6 +1,5 @@
 using System;
 using FarseerGames.FarseerPhysics;
-using InputNS;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
