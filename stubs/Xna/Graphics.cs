@@ -192,7 +192,6 @@ namespace Microsoft.Xna.Framework.Graphics
         private static ImageAttributes Tint(Color color)
         {
             ImageAttributes attributes = new ImageAttributes();
-            attributes.SetWrapMode(WrapMode.TileFlipXY);
             if (color != Color.White)
             {
                 ColorMatrix matrix = new ColorMatrix();

@@ -207,7 +207,11 @@ namespace net.zalsatia.gui.control {
 		}
 
 		public override void updown_MouseWheel(object sender, MouseWheelEventArgs e) {
-			throw new Exception("The method or operation is not implemented.");
+			if (e.Value > 0) {
+				upScroll(8);
+			} else if (e.Value < 0) {
+				downScroll(8);
+			}
 		}
 	}
 }
