@@ -98,7 +98,19 @@ namespace Microsoft.Xna.Framework
 
         public GameWindow Window { get { return window; } }
         public ContentManager Content { get { return content; } }
-        public GraphicsDevice GraphicsDevice { get { return device; } }
+        /// <summary>Made on first use at the preferred back buffer size, as XNA's is ready after Initialize.</summary>
+        public GraphicsDevice GraphicsDevice
+        {
+            get
+            {
+                if (device == null)
+                {
+                    device = new GraphicsDevice(graphicsManager != null ? graphicsManager.PreferredBackBufferWidth : 800,
+                                                graphicsManager != null ? graphicsManager.PreferredBackBufferHeight : 600);
+                }
+                return device;
+            }
+        }
         public bool IsActive { get { return window.Form.ContainsFocus || System.Windows.Forms.Form.ActiveForm == window.Form; } }
         public bool IsMouseVisible { get; set; }
 
@@ -108,8 +120,8 @@ namespace Microsoft.Xna.Framework
             int width = graphicsManager != null ? graphicsManager.PreferredBackBufferWidth : 800;
             int height = graphicsManager != null ? graphicsManager.PreferredBackBufferHeight : 600;
             form.ClientSize = new System.Drawing.Size(width, height);
-            device = new GraphicsDevice(width, height);
-            form.Device = device;
+            form.Device = GraphicsDevice;
+            GraphicsDevice device = form.Device;
             form.Resize += (s, e) =>
             {
                 if (form.ClientSize.Width > 0 && form.ClientSize.Height > 0

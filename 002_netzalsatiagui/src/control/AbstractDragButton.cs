@@ -9,6 +9,8 @@ namespace net.zalsatia.gui.control {
 	public abstract class AbstractDragButton : AbstractButton {
 		protected bool draging;
 
+		internal bool IsDraging { get { return draging; } }
+
 		public event MouseEventHandler MouseDrag;
 		public event MouseEventHandler MouseDrop;
 

@@ -31,9 +31,11 @@ namespace net.zalsatia.gui.control {
 			slider.Visible = false;
 
 			panelLayout = new ItemListPanel("panel00001", new Rectangle(0, 0, rect.Width, 0));
+			panelLayout.Parent = this;
+			slider.Parent = this;
 			// The drop area covers the whole box and hands drops on to the panel, so items can
 			// land anywhere in the box.
-			dropArea = new ItemDropArea("dropArea00001", rect, panelLayout as ItemListPanel);
+			dropArea = new ItemDropArea("dropArea00001", new Rectangle(0, 0, rect.Width, rect.Height), panelLayout as ItemListPanel);
 			
 			// Drop area is added first, ahead of the slider and the panel.
 			this.controls.Add(dropArea.Name, dropArea);

@@ -1,14 +1,18 @@
+using System;
 using System.Collections.Generic;
-using System.Linq;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using net.zalsatia.gui.control.extends;
 
 namespace net.zalsatia.gui.control {
 	/// <summary>
 	/// アイテムのボタンを縦に並べるパネル。アイテムを落とすとここに移る。
+	/// 落とすのはボタンの更新中なので、移動は次の更新の初めに行う。
 	/// </summary>
 	public class ItemListPanel : ControlIconPanel, IDropItem {
 		private const int CONTROL_MARGIN = 2;
+
+		private readonly List<Action> pending = new List<Action>();
 
 		public ItemListPanel(string name, Rectangle rect)
 			: base(name, rect, Microsoft.Xna.Framework.Graphics.Color.White, CONTROL_MARGIN) {
@@ -24,39 +28,60 @@ namespace net.zalsatia.gui.control {
 			Add(new ControlEntry(item.Item, item.Color));
 		}
 
+		public override void Update(GameTime gameTime, MouseState state, Point offset, Rectangle target) {
+			List<Action> actions = new List<Action>(pending);
+			pending.Clear();
+			foreach (Action action in actions) {
+				action();
+			}
+			base.Update(gameTime, state, offset, target);
+			// 外までドラッグしたボタンは並びの外にあっても、離すまで更新する。
+			foreach (Control control in new List<Control>(controls.Values)) {
+				ItemButton button = control as ItemButton;
+				if (button != null && button.IsDraging && (button.X > Width || button.Y > Height)) {
+					button.Update(gameTime, state, new Point(offset.X + X, offset.Y + Y), target);
+				}
+			}
+		}
+
 		public void Drop(IDragItem item, Vector2 pos) {
 			ItemButton button = item as ItemButton;
 			if (button == null) {
 				return;
 			}
-			if (button.Contaner != null && button.Contaner != this) {
-				button.Contaner.Remove(button);
+			if (button.Contaner == this) {
+				TopChange(item);
+				return;
 			}
-			Add(new ItemEntry(button, foreColor));
+			pending.Add(() => {
+				if (button.Contaner != null) {
+					button.Contaner.Remove(button);
+				}
+				Add(new ItemEntry(button, foreColor));
+			});
 		}
 
 		public void Remove(IDragItem item) {
-			if (controls.ContainsKey(item.Name)) {
-				Control control = controls[item.Name];
-				controls.Remove(item.Name);
-				control.Parent = null;
-				Relayout();
-				base.Remove(new ItemEntry(control as ItemButton, foreColor));
-			}
-		}
-
-		public void TopChange(IDragItem item) {
-			Relayout();
+			pending.Add(() => {
+				if (controls.ContainsKey(item.Name)) {
+					Control control = controls[item.Name];
+					controls.Remove(item.Name);
+					if (control.Parent == this) {
+						control.Parent = null;
+					}
+					TopChange(item);
+					base.Remove(new ItemEntry(control as ItemButton, foreColor));
+				}
+			});
 		}
 
 		/// <summary>アイテムを上から詰めて並べ直す。</summary>
-		private void Relayout() {
-			List<Control> list = controls.Values.ToList();
-			controls.Clear();
-			foreach (Control control in list) {
-				control.Y = getControlsHeight();
+		public void TopChange(IDragItem item) {
+			int y = controlMargin;
+			foreach (Control control in controls.Values) {
 				control.X = controlMargin;
-				controls.Add(control.Name, control);
+				control.Y = y;
+				y += control.Height + controlMargin;
 			}
 			ajustHeight();
 		}
