@@ -117,11 +117,9 @@ namespace Microsoft.Xna.Framework
         public void Run()
         {
             GameForm form = window.Form;
-            int width = graphicsManager != null ? graphicsManager.PreferredBackBufferWidth : 800;
-            int height = graphicsManager != null ? graphicsManager.PreferredBackBufferHeight : 600;
-            form.ClientSize = new System.Drawing.Size(width, height);
-            form.Device = GraphicsDevice;
-            GraphicsDevice device = form.Device;
+            GraphicsDevice device = GraphicsDevice;
+            form.ClientSize = device.BackBuffer.Size;
+            form.Device = device;
             form.Resize += (s, e) =>
             {
                 if (form.ClientSize.Width > 0 && form.ClientSize.Height > 0

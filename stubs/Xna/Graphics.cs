@@ -175,18 +175,27 @@ namespace Microsoft.Xna.Framework.Graphics
             if (g == null) throw new InvalidOperationException("Begin must be called before Draw.");
             if (texture == null) throw new ArgumentNullException("texture");
             if (color.A == 0 || scale.X == 0f || scale.Y == 0f) return;
-            GraphicsState state = g.Save();
-            g.TranslateTransform(position.X, position.Y);
-            if (rotation != 0f) g.RotateTransform(MathHelper.ToDegrees(rotation));
-            g.ScaleTransform(scale.X * ((effects & SpriteEffects.FlipHorizontally) != 0 ? -1 : 1),
-                             scale.Y * ((effects & SpriteEffects.FlipVertically) != 0 ? -1 : 1));
-            g.TranslateTransform(-origin.X, -origin.Y);
+            GraphicsState state = Place(position, rotation, origin,
+                new Vector2(scale.X * ((effects & SpriteEffects.FlipHorizontally) != 0 ? -1 : 1),
+                            scale.Y * ((effects & SpriteEffects.FlipVertically) != 0 ? -1 : 1)));
             System.Drawing.Rectangle dst = new System.Drawing.Rectangle(0, 0, src.Width, src.Height);
             using (ImageAttributes attributes = Tint(color))
             {
                 g.DrawImage(texture.Bitmap, dst, src.X, src.Y, src.Width, src.Height, GraphicsUnit.Pixel, attributes);
             }
             g.Restore(state);
+        }
+
+        /// <summary>Sets the transform so that the origin lands on the position, scaled, then turned
+        /// about that point; returns the state to restore.</summary>
+        private GraphicsState Place(Vector2 position, float rotation, Vector2 origin, Vector2 scale)
+        {
+            GraphicsState state = g.Save();
+            g.TranslateTransform(position.X, position.Y);
+            if (rotation != 0f) g.RotateTransform(MathHelper.ToDegrees(rotation));
+            g.ScaleTransform(scale.X, scale.Y);
+            g.TranslateTransform(-origin.X, -origin.Y);
+            return state;
         }
 
         private static ImageAttributes Tint(Color color)
@@ -217,11 +226,7 @@ namespace Microsoft.Xna.Framework.Graphics
         public void DrawString(SpriteFont spriteFont, string text, Vector2 position, Color color, float rotation, Vector2 origin, Vector2 scale, SpriteEffects effects, float layerDepth)
         {
             if (g == null) throw new InvalidOperationException("Begin must be called before DrawString.");
-            GraphicsState state = g.Save();
-            g.TranslateTransform(position.X, position.Y);
-            if (rotation != 0f) g.RotateTransform(MathHelper.ToDegrees(rotation));
-            g.ScaleTransform(scale.X, scale.Y);
-            g.TranslateTransform(-origin.X, -origin.Y);
+            GraphicsState state = Place(position, rotation, origin, scale);
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
             using (SolidBrush brush = new SolidBrush(System.Drawing.Color.FromArgb(color.A, color.R, color.G, color.B)))
             {

@@ -29,7 +29,12 @@ namespace net.zalsatia.gui.util {
 			if (!sizes.TryGetValue(c, out size)) {
 				Texture2D texture = Glyph(c);
 				// 空白など、テクスチャにならない文字は「!」の高さと半分の幅にする。
-				size = texture != null ? new Size(texture.Width, texture.Height) : new Size(GetSize('!').Height / 2, GetSize('!').Height);
+				if (texture != null) {
+					size = new Size(texture.Width, texture.Height);
+				} else {
+					int line = GetSize('!').Height;
+					size = new Size(line / 2, line);
+				}
 				sizes.Add(c, size);
 			}
 			return size;
