@@ -146,8 +146,11 @@ namespace Microsoft.Xna.Framework
                     TimeSpan now = clock.Elapsed;
                     GameTime time = new GameTime(now, now - last, now, now - last);
                     last = now;
+                    bool focused = form.ContainsFocus;
                     Update(time);
                     if (form.IsDisposed) return;
+                    // A modal dialog opened by Update leaves the focus elsewhere once it closes; take it back for the keys and wheel.
+                    if (focused && !form.ContainsFocus) form.Focus();
                     Draw(time);
                     form.Invalidate();
                 }
