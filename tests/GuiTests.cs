@@ -35,6 +35,14 @@ namespace Tests
             public override void KeyUpHandle(Keys key) { Seen.Add("up " + key); }
         }
 
+        /// <summary>Remembers where it was drawn.</summary>
+        class Probe : net.zalsatia.gui.control.Button
+        {
+            public Point Drawn;
+            public Probe() : base("probe", "", new Rectangle(0, 0, 40, 20), Color.Black) { }
+            public override void Draw(SpriteBatch batch, Rectangle parent, Point offset) { Drawn = new Point(X + offset.X, Y + offset.Y); }
+        }
+
         static readonly ViewManager Manager = new ViewManager(new Host());
         static double now;
 
@@ -227,6 +235,11 @@ namespace Tests
             }
             Assert.Equal(0, panel.Y);
 
+            ItemButton hidden = panel.Controls.Values.Cast<ItemButton>().First(b => b.Y > left.Height);
+            Point place = hidden.Position;
+            Drag(form, 10, hidden.Y + 5, 350, 50);
+            Assert.Equal(place, hidden.Position);
+
             ItemButton apple = (ItemButton)panel.Controls.Values.First();
             Drag(form, apple.X + 5, apple.Y + 5, 350, 50);
             Frame(form, 0, 300, false);
@@ -240,7 +253,7 @@ namespace Tests
         [Fact]
         public void PanelsLayOutTheirControlsAndTheImageIsDrawn()
         {
-            ControlIconPanel icons = new ControlIconPanel("icons", new Rectangle(0, 0, 100, 0), Color.Black, 5);
+            ControlIconPanel icons = new ControlIconPanel("icons", new Rectangle(20, 0, 100, 0), Color.Black, 5);
             ControlFlowPanel flow = new ControlFlowPanel("flow", new Rectangle(0, 0, 100, 0), Color.Black, 5);
             for (int i = 0; i < 3; i++)
             {
@@ -256,8 +269,18 @@ namespace Tests
             SpriteBatch batch = new SpriteBatch(new GraphicsDevice(40, 40));
             batch.Begin();
             imaged.Draw(batch, new Rectangle(0, 0, 40, 40), Point.Zero);
-            batch.End();
             Assert.Same(image, imaged.Image);
+
+            Probe probe = new Probe();
+            icons.Add(new ControlEntry(probe, Color.Black));
+            TestForm form = NewForm();
+            form.Add(icons);
+            icons.Draw(batch, Manager.ViewArea, Point.Zero);
+            batch.End();
+            bool entered = false;
+            probe.MouseEnter += (s, e) => entered = true;
+            Frame(form, probe.Drawn.X + 1, probe.Drawn.Y + 1, false);
+            Assert.True(entered);
         }
 
         [Fact]

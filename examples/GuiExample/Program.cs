@@ -9,7 +9,7 @@ namespace GuiExample
 {
     /// <summary>
     /// One form with a button, a dialog holding a list box, and an item list. The list box logs
-    /// what the form receives: clicks, other mouse states and keys.
+    /// what the form receives: clicks and keys.
     /// </summary>
     class ExampleForm : BasicForm
     {

@@ -73,6 +73,8 @@ namespace net.zalsatia.gui.control
             base.Update(gameTime, state, offset, target);
             offset.X += this.X;
             offset.Y += this.Y;
+            // Children take the mouse only inside the panel's visible area.
+            target = Rectangle.Intersect(target, new Rectangle(offset.X, offset.Y, Width, Height));
 
             foreach (Control control in controls.Values)
             {

@@ -39,6 +39,9 @@ namespace net.zalsatia.gui.control {
 		}
 
 		public override void Draw(SpriteBatch batch, Rectangle parent, Point offset) {
+			if (draging) {
+				parent = Form.ViewManager.ViewArea;
+			}
 			base.Draw(batch, parent, offset);
 			if (visible) {
 				FontDraw.Draw(text, new Point(X + offset.X + PADDING, Y + offset.Y + PADDING), parent, Color.Black);

@@ -85,8 +85,9 @@ namespace net.zalsatia.gui.control.extends
         public override void Draw(Microsoft.Xna.Framework.Graphics.SpriteBatch batch, Rectangle parent, Point offset)
         {
             // parent is a copy; narrowing it to this panel's width only affects the children drawn
-            // here. Only Y is added to offset, not X.
+            // here. The panel's X and Y are added to offset, as in Update.
             parent.Width = this.Width;
+            offset.X += this.X;
             offset.Y += this.Y;
 
             foreach (Control control in controls.Values)
