@@ -35,12 +35,13 @@ namespace Tests
             public override void KeyUpHandle(Keys key) { Seen.Add("up " + key); }
         }
 
-        /// <summary>Remembers where it was drawn.</summary>
+        /// <summary>Remembers where it was drawn and the clip it was handed.</summary>
         class Probe : net.zalsatia.gui.control.Button
         {
             public Point Drawn;
+            public Rectangle Clip;
             public Probe() : base("probe", "", new Rectangle(0, 0, 40, 20), Color.Black) { }
-            public override void Draw(SpriteBatch batch, Rectangle parent, Point offset) { Drawn = new Point(X + offset.X, Y + offset.Y); }
+            public override void Draw(SpriteBatch batch, Rectangle parent, Point offset) { Drawn = new Point(X + offset.X, Y + offset.Y); Clip = parent; }
         }
 
         static readonly ViewManager Manager = new ViewManager(new Host());
@@ -253,7 +254,7 @@ namespace Tests
         [Fact]
         public void PanelsLayOutTheirControlsAndTheImageIsDrawn()
         {
-            ControlIconPanel icons = new ControlIconPanel("icons", new Rectangle(20, 0, 100, 0), Color.Black, 5);
+            ControlIconPanel icons = new ControlIconPanel("icons", new Rectangle(20, 0, 50, 0), Color.Black, 5);
             ControlFlowPanel flow = new ControlFlowPanel("flow", new Rectangle(0, 0, 100, 0), Color.Black, 5);
             for (int i = 0; i < 3; i++)
             {
@@ -281,6 +282,7 @@ namespace Tests
             probe.MouseEnter += (s, e) => entered = true;
             Frame(form, probe.Drawn.X + 1, probe.Drawn.Y + 1, false);
             Assert.True(entered);
+            Assert.True(probe.Clip.Contains(new Rectangle(probe.Drawn.X, probe.Drawn.Y, probe.Width, probe.Height)));
         }
 
         [Fact]

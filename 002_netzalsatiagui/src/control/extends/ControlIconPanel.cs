@@ -84,11 +84,12 @@ namespace net.zalsatia.gui.control.extends
 
         public override void Draw(Microsoft.Xna.Framework.Graphics.SpriteBatch batch, Rectangle parent, Point offset)
         {
-            // parent is a copy; narrowing it to this panel's width only affects the children drawn
-            // here. The panel's X and Y are added to offset, as in Update.
-            parent.Width = this.Width;
+            // The panel's X and Y are added to offset, as in Update. parent is a copy; narrowing it
+            // to this panel's column (its left edge at the offset, as wide as the panel) only
+            // affects the children drawn here.
             offset.X += this.X;
             offset.Y += this.Y;
+            parent = Rectangle.Intersect(parent, new Rectangle(offset.X, parent.Y, this.Width, parent.Height));
 
             foreach (Control control in controls.Values)
             {
