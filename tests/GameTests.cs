@@ -121,8 +121,7 @@ namespace Tests
                 Key(game, Keys.Up);
                 Assert.True(body.LinearVelocity.Y > rising, "a second jump in the air must not push again");
 
-                System.Threading.Thread.Sleep(30);
-                Assert.True(status.Time > TimeSpan.Zero);
+                Assert.True(status.Thread.IsAlive);
             }
             finally
             {
@@ -203,21 +202,26 @@ namespace Tests
         {
             string path = MakeStage("stage/pre/g.bin", "g", s => s.Goal.Oval.Body.Position = s.Player.Obj.Body.Position);
             CustomPhysicsSimulator simulator;
+            DateTime start = DateTime.Now;
             GameScreen game = Play(path, out simulator);
             Frame(0, 0);
             game.Update(Input);
+            TimeSpan played = DateTime.Now - start;
             Field<GameStatusScreen>(game, "gameStatusScreen").Thread.Abort();
             Assert.IsType<GoalScreen>(Taken().Single());
-
             SaveData times = new SaveData();
-            new GoalScreen(Manager, new TimeSpan(0, 0, 1, 20, 500), path, game);
             times.LoadTime(path);
+            Assert.InRange(new TimeSpan(0, 0, times.Min, times.Sec, times.MSec * 10), TimeSpan.Zero, played);
+
+            string fresh = MakeStage("stage/pre/h.bin", "h", s => { });
+            new GoalScreen(Manager, new TimeSpan(0, 0, 1, 20, 500), fresh, game);
+            times.LoadTime(fresh);
             Assert.Equal(new[] { 1, 20, 50 }, new[] { times.Min, times.Sec, times.MSec });
-            new GoalScreen(Manager, new TimeSpan(0, 0, 1, 20, 700), path, game);
-            times.LoadTime(path);
+            new GoalScreen(Manager, new TimeSpan(0, 0, 1, 20, 700), fresh, game);
+            times.LoadTime(fresh);
             Assert.Equal(50, times.MSec);
-            GoalScreen faster = new GoalScreen(Manager, new TimeSpan(0, 0, 1, 19, 900), path, game);
-            times.LoadTime(path);
+            GoalScreen faster = new GoalScreen(Manager, new TimeSpan(0, 0, 1, 19, 900), fresh, game);
+            times.LoadTime(fresh);
             Assert.Equal(new[] { 1, 19, 90 }, new[] { times.Min, times.Sec, times.MSec });
 
             Click(faster, 300, ScreenManager.SCREEN_HEIGHT - 60);

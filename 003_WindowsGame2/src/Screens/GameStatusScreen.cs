@@ -30,11 +30,9 @@ namespace WindowsGame2.Screens
         public GameStatusScreen(ScreenManager screenManager)
             : base(screenManager)
         {
-            // The thread starts before startTime is set, so its first reads can use the default
-            // DateTime.
+            startTime = DateTime.Now;
             thread = new Thread(new ThreadStart(Timer));
             thread.Start();
-            startTime = DateTime.Now;
         }
 
         public override void Update(InputState input)
