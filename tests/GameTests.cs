@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
@@ -19,6 +21,15 @@ namespace Tests
 {
     public class GameTests : GameTestBase
     {
+        /// <summary>A type from outside the game that counts how often a stage list reads it.</summary>
+        [Serializable]
+        public class Foreign
+        {
+            public static int Read;
+            [OnDeserialized]
+            private void Counted(StreamingContext context) { Read++; }
+        }
+
         [Fact]
         public void TitleLightsButtonsAndOpensGameOrEditor()
         {
@@ -78,6 +89,15 @@ namespace Tests
             Frame(10, 600, right: true);
             page0.Update(Input);
             Assert.IsType<StageSelectScreen>(Taken().Single());
+
+            // A stage file that holds another program's type is refused before that type is made.
+            using (FileStream fs = File.Create("stage/foreign.bin"))
+            {
+                new BinaryFormatter().Serialize(fs, new Foreign());
+            }
+            new UserStageSelectScreen(Manager, 0);
+            new UserStageSelectScreen(Manager, 1);
+            Assert.Equal(0, Foreign.Read);
         }
 
         private GameScreen Play(string path, out CustomPhysicsSimulator simulator)
@@ -122,6 +142,7 @@ namespace Tests
                 Assert.True(body.LinearVelocity.Y > rising, "a second jump in the air must not push again");
 
                 Assert.True(status.Thread.IsAlive);
+                Assert.True(status.Thread.IsBackground, "the clock must not keep the process alive after the window closes");
             }
             finally
             {
@@ -236,7 +257,7 @@ namespace Tests
             string path = MakeStage("stage/pre/m.bin", "m", s => Floor(s, "マグマ", 100, 380, 100));
             CustomPhysicsSimulator simulator;
             GameScreen game = Play(path, out simulator);
-            Assert.Single(simulator.Killers.Distinct());
+            Assert.Single(simulator.Killers);
             Idle(game, 20);
             Assert.True(simulator.Player.IsDead);
             GameOverScreen over = Taken().OfType<GameOverScreen>().Single();
@@ -406,10 +427,14 @@ namespace Tests
         public void SaveRefusesNamesWithOtherCharacters()
         {
             FormSaveSimulator form = new FormSaveSimulator(new StageEditScreen(Manager).Simulator);
-            Field<System.Windows.Forms.TextBox>(form, "textBox1").Text = "../bad";
-            bool told = false;
-            WithDialog<System.Windows.Forms.Form>(() => Call(form, "buttonSave_Click"), box => told = true);
-            Assert.True(told);
+            // A half-width ? can't be in a file name.
+            foreach (string name in new[] { "../bad", "a?" })
+            {
+                Field<System.Windows.Forms.TextBox>(form, "textBox1").Text = name;
+                bool told = false;
+                WithDialog<System.Windows.Forms.Form>(() => Call(form, "buttonSave_Click"), box => told = true);
+                Assert.True(told, name);
+            }
             Assert.Empty(Directory.GetFiles(Dir, "*.bin", SearchOption.AllDirectories));
         }
 

@@ -128,7 +128,9 @@ namespace WindowsGame2.Objs
                 geom.FrictionCoefficient = value.Friction;
                 body.Mass = value.Mass;
                 Color = value.Color;
-                if (material.IsKiller)
+                // An object that its constructor or an earlier change listed as a killer is not
+                // listed again.
+                if (material.IsKiller && !Simulator.Killers.Contains(this))
                 {
                     Simulator.Killers.Add(this);
                 }

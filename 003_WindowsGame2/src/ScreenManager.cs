@@ -37,7 +37,7 @@ namespace WindowsGame2
             Exiting += (sender, e) =>
             {
                 Dispose();
-                System.Diagnostics.Process.GetProcessesByName("WindowsGame2")[0].Kill();
+                System.Diagnostics.Process.GetCurrentProcess().Kill();
             };
             
             graphics = new GraphicsDeviceManager(this);

@@ -30,7 +30,7 @@ namespace WindowsGame2.Cursors
                     {
                         // ダイアログを開いている間はエディット画面の入力を止める。
                         stageEditScreen.IsActive = false;
-                        new FormChangeMaterial(simulator.Materials, obj).ShowDialog();
+                        using (FormChangeMaterial form = new FormChangeMaterial(simulator.Materials, obj)) form.ShowDialog();
                         stageEditScreen.IsActive = true;
                         break;
                     }

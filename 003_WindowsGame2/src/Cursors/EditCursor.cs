@@ -11,6 +11,11 @@ namespace WindowsGame2.Cursors
 	public class EditCursor
 	{
 		private CursorState cursorState;
+		// The tools that put a body into the simulator are made once and reused, so switching
+		// back to one adds nothing more to the simulator.
+		private Hand hand;
+		private Delete delete;
+		private ChangeStatic changeStatic;
 		private enum StetasCode
 		{
 			Hand,
@@ -31,7 +36,7 @@ namespace WindowsGame2.Cursors
 		{
             this.simulator = simulator;
             this.stageEditScreen = stageEditScreen;
-			cursorState = new Hand(simulator);
+			cursorState = hand = new Hand(simulator);
 		}
 
         public void Draw(SpriteBatch sprite, SpriteEffects effects,float layerdepth,Camera camera)
@@ -70,7 +75,7 @@ namespace WindowsGame2.Cursors
                     case StetasCode.Hand:
                         if (cursorState == null || cursorState.GetType().Name != "Hand")
                         {
-                            cursorState = new Hand(simulator);
+                            cursorState = hand;
                         }
                         break;
                     case StetasCode.CreateOval:
@@ -88,7 +93,7 @@ namespace WindowsGame2.Cursors
                     case StetasCode.Delete:
 						if (cursorState == null || cursorState.GetType().Name != "Delete")
 						{
-							cursorState = new Delete(simulator, ObjList.ObjType.Stage);
+							cursorState = delete ?? (delete = new Delete(simulator, ObjList.ObjType.Stage));
 						}
                         break;
                     case StetasCode.ChangeMaterial:
@@ -100,7 +105,7 @@ namespace WindowsGame2.Cursors
 					case StetasCode.ChangeStatic:
 						if (cursorState == null || cursorState.GetType().Name != "ChangeStatic")
 						{
-							cursorState = new ChangeStatic(simulator);
+							cursorState = changeStatic ?? (changeStatic = new ChangeStatic(simulator));
 						} 
 						break;
                     default:

@@ -12,6 +12,8 @@ namespace WindowsGame2.Cursors
     public class GameCursor
     {
         CursorState cursorState;
+        // The delete tool puts a body into the simulator, so it is made once and reused.
+        Delete delete;
         StetasCode stetasCode;
         Player player;
         CustomPhysicsSimulator simulator;
@@ -90,7 +92,7 @@ namespace WindowsGame2.Cursors
                     case StetasCode.Delete:
                         if (cursorState == null || cursorState.GetType().Name != "Delete")
                         {
-                            cursorState = new Delete(simulator, ObjList.ObjType.Create);
+                            cursorState = delete ?? (delete = new Delete(simulator, ObjList.ObjType.Create));
                         }
                         break;
                     case StetasCode.CreateSpring:

@@ -102,8 +102,9 @@ namespace WindowsGame2.Forms
         private void buttonSave_Click(object sender, EventArgs e)
         {
             // The pattern matches any disallowed character, so saving goes ahead only when none is
-            // found. An empty name also passes and gives "stage/.bin".
-            if (!Regex.IsMatch(textBox1.Text, @"[^a-zA-Z0-9あ-んア-ンぁァー!?！？]"))
+            // found. The half-width ? is not allowed, because file names cannot hold it. An empty
+            // name also passes and gives "stage/.bin".
+            if (!Regex.IsMatch(textBox1.Text, @"[^a-zA-Z0-9あ-んア-ンぁァー!！？]"))
             {
                 // The name is also the file name. Saving under an existing name overwrites that
                 // stage.

@@ -50,13 +50,15 @@ namespace WindowsGame2.SaveDatas
         /// </summary>
         public void LoadTime(string path)
         {
-            FileStream fs = new FileStream(path, FileMode.Open,  FileAccess.Read);
-            BinaryFormatter f = new BinaryFormatter();
-            f.Binder = new SaveDataBinder();
-            // The cast throws if the file holds a different root type, and the binder rejects any
-            // type outside this assembly.
-            SaveData loadSaveData = (SaveData)f.Deserialize(fs);
-            fs.Close();
+            SaveData loadSaveData;
+            using (FileStream fs = new FileStream(path, FileMode.Open,  FileAccess.Read))
+            {
+                BinaryFormatter f = new BinaryFormatter();
+                f.Binder = new SaveDataBinder();
+                // The cast throws if the file holds a different root type, and the binder rejects
+                // any type outside this assembly.
+                loadSaveData = (SaveData)f.Deserialize(fs);
+            }
 
             min = loadSaveData.min;
             sec = loadSaveData.sec;
@@ -71,11 +73,13 @@ namespace WindowsGame2.SaveDatas
         {
             // This read must come before the Create below, because FileMode.Create truncates the
             // file that holds the stage.
-            FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
-            BinaryFormatter f = new BinaryFormatter();
-            f.Binder = new SaveDataBinder();
-            SaveData saveData1 = (SaveData)f.Deserialize(fs);
-            fs.Close();
+            SaveData saveData1;
+            using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
+            {
+                BinaryFormatter f = new BinaryFormatter();
+                f.Binder = new SaveDataBinder();
+                saveData1 = (SaveData)f.Deserialize(fs);
+            }
 
             saveObj = saveData1.saveObj;
             saveMaterial = saveData1.saveMaterial;
@@ -85,13 +89,14 @@ namespace WindowsGame2.SaveDatas
             this.mSec = mSec;
 
             //新しくセーブファイルを作成する
-            FileStream fs2 = new FileStream(path,
+            using (FileStream fs2 = new FileStream(path,
                 FileMode.Create,
-                FileAccess.Write);
-            BinaryFormatter f2 = new BinaryFormatter();
-            //オブジェクトのシリアル化
-            f2.Serialize(fs2, this);
-            fs2.Close();
+                FileAccess.Write))
+            {
+                BinaryFormatter f2 = new BinaryFormatter();
+                //オブジェクトのシリアル化
+                f2.Serialize(fs2, this);
+            }
         }
 
         /// <summary>
@@ -170,11 +175,13 @@ namespace WindowsGame2.SaveDatas
             simulator.Materials.Clear();
 
             //ファイルを開く
-            FileStream fs = new FileStream(path, FileMode.Open,  FileAccess.Read);
-            BinaryFormatter f = new BinaryFormatter();
-            f.Binder = new SaveDataBinder();
-            SaveData loadSaveData = (SaveData)f.Deserialize(fs);
-            fs.Close();
+            SaveData loadSaveData;
+            using (FileStream fs = new FileStream(path, FileMode.Open,  FileAccess.Read))
+            {
+                BinaryFormatter f = new BinaryFormatter();
+                f.Binder = new SaveDataBinder();
+                loadSaveData = (SaveData)f.Deserialize(fs);
+            }
 
             saveObj = loadSaveData.saveObj;
             saveMaterial = loadSaveData.saveMaterial;
@@ -232,7 +239,7 @@ namespace WindowsGame2.SaveDatas
             }
         }
 
-        private sealed class SaveDataBinder : SerializationBinder
+        internal sealed class SaveDataBinder : SerializationBinder
         {
             public override Type BindToType(string assemblyName, string typeName)
             {

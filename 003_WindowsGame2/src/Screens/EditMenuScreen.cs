@@ -87,7 +87,7 @@ namespace WindowsGame2.Screens
                     // the dialog closes, so a click left over from the dialog does not reach the
                     // menu.
                     isUpdate = false;
-                    new FormMaterialManager(stageEditScreen.Simulator).ShowDialog();
+                    using (FormMaterialManager form = new FormMaterialManager(stageEditScreen.Simulator)) form.ShowDialog();
                     isUpdate = true;
                 }));
 
@@ -103,7 +103,7 @@ namespace WindowsGame2.Screens
                ObjList.ObjType.Obj,
                () =>{
                    isUpdate = false;
-                   new FormSaveSimulator(stageEditScreen.Simulator).ShowDialog();
+                   using (FormSaveSimulator form = new FormSaveSimulator(stageEditScreen.Simulator)) form.ShowDialog();
                    isUpdate = true;
                }));
 
@@ -123,7 +123,7 @@ namespace WindowsGame2.Screens
                    // is read after ShowDialog returns.
                    FormLoadSimulator loadForm = new FormLoadSimulator(stageEditScreen.Simulator, screenManager);
                    isUpdate = false;
-                   loadForm.ShowDialog();
+                   using (loadForm) loadForm.ShowDialog();
                    isUpdate = true;
                    // The editor takes the simulator the form gives back, and the goal is pointed
                    // at the current screen manager again so it can switch screens.

@@ -14,10 +14,11 @@ namespace WindowsGame2.Screens
     public class GameStatusScreen : Screen
     {
         TimeSpan time;
+        readonly object timeLock = new object();
         public TimeSpan Time
         {
-            get { return time; }
-            set { time = value; }
+            get { lock (timeLock) return time; }
+            set { lock (timeLock) time = value; }
         }
         DateTime startTime;
         Thread thread;
@@ -32,6 +33,8 @@ namespace WindowsGame2.Screens
         {
             startTime = DateTime.Now;
             thread = new Thread(new ThreadStart(Timer));
+            // A background thread does not keep the process alive once the game window closes.
+            thread.IsBackground = true;
             thread.Start();
         }
 
@@ -41,6 +44,7 @@ namespace WindowsGame2.Screens
 
         public override void Draw(SpriteBatch spriteBatch, SpriteEffects effects, float layerdepth)
         {
+            TimeSpan time = Time;
             // From one hour on, the minutes display stays at 60.
             if (time.Hours < 1)
             {
@@ -79,13 +83,14 @@ namespace WindowsGame2.Screens
         }
 
         /// <summary>
-        /// Runs forever, and time is written here but read by the draw thread without a lock.
+        /// Runs until the thread is aborted. time is written under the lock that Time reads it with,
+        /// so the draw thread never sees half of a value.
         /// </summary>
         private void Timer()
         {
             while (true)
             {
-                time = DateTime.Now - startTime;
+                lock (timeLock) time = DateTime.Now - startTime;
                 // A 1 ms sleep keeps the loop from spinning at full speed. The real update rate
                 // depends on the OS timer.
                 Thread.Sleep(1);

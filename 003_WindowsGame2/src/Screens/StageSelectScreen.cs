@@ -47,6 +47,7 @@ namespace WindowsGame2.Screens
             {
                 fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 bf = new BinaryFormatter();
+                bf.Binder = new SaveData.SaveDataBinder();
                 saveData = (SaveData)bf.Deserialize(fs);
                 fs.Close();
                 saveDatas.Add(saveData);

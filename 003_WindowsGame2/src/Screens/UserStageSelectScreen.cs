@@ -21,6 +21,8 @@ namespace WindowsGame2.Screens
         int displayPage;
 
         string[] fileNames;
+        // The files of the stages that loaded, in the order of their buttons.
+        List<string> stageFileNames = new List<string>();
 
         InputState input = InputState.Instanse();
 
@@ -122,17 +124,21 @@ namespace WindowsGame2.Screens
                 try
                 {
                     string fileName = fileNames[i];
-                    FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
-                    BinaryFormatter bf = new BinaryFormatter();
-                    SaveData saveData = (SaveData)bf.Deserialize(fs);
-                    fs.Close();
+                    SaveData saveData;
+                    using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read))
+                    {
+                        BinaryFormatter bf = new BinaryFormatter();
+                        bf.Binder = new SaveData.SaveDataBinder();
+                        saveData = (SaveData)bf.Deserialize(fs);
+                    }
 
                     saveDatas.Add(saveData);
+                    stageFileNames.Add(fileName);
 
                     //ステージ名、記録などをボタンにする。
                     buttons.Add(
                             new Button(
-                                new Vector2((ScreenManager.SCREEN_WIDTH - 50) / 2 + 25, 140 + i % 15 * 35),
+                                new Vector2((ScreenManager.SCREEN_WIDTH - 50) / 2 + 25, 140 + (saveDatas.Count - 1) * 35),
                                 ScreenManager.SCREEN_WIDTH - 50,
                                 30,
                                 1,
@@ -187,7 +193,7 @@ namespace WindowsGame2.Screens
                         {
                             screenManager.ClearScreens();
                             GameStatusScreen status = new GameStatusScreen(screenManager);
-                            screenManager.AddScreen(new GameScreen(screenManager, status, fileNames[i % 15 + displayPage * 15]));
+                            screenManager.AddScreen(new GameScreen(screenManager, status, stageFileNames[i - displayPage * 15]));
                             screenManager.AddScreen(status);
                         };
                         b.PressEvent.Invoke();
