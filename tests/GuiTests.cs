@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
@@ -44,6 +45,21 @@ namespace Tests
             public override void Draw(SpriteBatch batch, Rectangle parent, Point offset) { Drawn = new Point(X + offset.X, Y + offset.Y); Clip = parent; }
         }
 
+        /// <summary>A title label that remembers whether it was drawn.</summary>
+        class TitleProbe : Label
+        {
+            public bool Drawn;
+            public TitleProbe() : base("title", "Title", Point.Zero, Color.White) { }
+            public override void Draw(SpriteBatch batch, Rectangle parent, Point offset) { Drawn = true; }
+        }
+
+        /// <summary>A dialog that hides its close button and keeps its title.</summary>
+        class NoCloseDialog : Dialog
+        {
+            public readonly TitleProbe Title = new TitleProbe();
+            public NoCloseDialog() : base("noclose", "", Color.White, new Rectangle(0, 0, 200, 150)) { btnClose.Visible = false; lblTitle = Title; }
+        }
+
         static readonly ViewManager Manager = new ViewManager(new Host());
         static double now;
 
@@ -66,8 +82,9 @@ namespace Tests
             return new GameTime(TimeSpan.FromMilliseconds(now), TimeSpan.FromMilliseconds(ms), TimeSpan.FromMilliseconds(now), TimeSpan.FromMilliseconds(ms));
         }
 
-        /// <summary>The controls' part of one BasicForm frame, with the pointer given.</summary>
-        static void Frame(BasicForm form, int x, int y, bool left, double ms = 16)
+        /// <summary>The controls' part of one BasicForm frame, with the pointer given; at is the
+        /// offset of the controls' parent.</summary>
+        static void Frame(BasicForm form, int x, int y, bool left, double ms = 16, Point at = default(Point))
         {
             GameTime time = Time(ms);
             MouseState state = new MouseState(x, y, 0, left ? ButtonState.Pressed : ButtonState.Released,
@@ -75,7 +92,7 @@ namespace Tests
             form.IsMouseLeftDown = false;
             foreach (Control control in form.Controls.ToList())
             {
-                control.Update(time, state, Point.Zero, Manager.ViewArea);
+                control.Update(time, state, at, Manager.ViewArea);
             }
             if (form.IsMouseLeftDown && form.ActiveControl != null)
             {
@@ -83,13 +100,13 @@ namespace Tests
             }
         }
 
-        static void Drag(BasicForm form, int x1, int y1, int x2, int y2)
+        static void Drag(BasicForm form, int x1, int y1, int x2, int y2, Point at = default(Point))
         {
-            Frame(form, x1, y1, true);
-            Frame(form, x1, y1, true);
-            Frame(form, (x1 + x2) / 2, (y1 + y2) / 2, true);
-            Frame(form, x2, y2, true);
-            Frame(form, x2, y2, false);
+            Frame(form, x1, y1, true, 16, at);
+            Frame(form, x1, y1, true, 16, at);
+            Frame(form, (x1 + x2) / 2, (y1 + y2) / 2, true, 16, at);
+            Frame(form, x2, y2, true, 16, at);
+            Frame(form, x2, y2, false, 16, at);
         }
 
         [Fact]
@@ -164,6 +181,20 @@ namespace Tests
             Frame(form, first.X + first.Width - 15, first.Y + 5, true);
             Frame(form, first.X + first.Width - 15, first.Y + 5, false);
             Assert.False(first.Visible);
+
+            // In a parent 50,20 from the origin, a title-bar drag moves the dialog by the pointer's move.
+            TestForm nestedForm = NewForm();
+            Dialog nested = new Dialog("d3", "Three", Color.White, new Rectangle(100, 100, 200, 150));
+            nestedForm.Add(nested);
+            Drag(nestedForm, 200, 125, 250, 125, new Point(50, 20));
+            Assert.Equal(new Point(150, 100), nested.Position);
+
+            NoCloseDialog untitled = new NoCloseDialog();
+            SpriteBatch batch = new SpriteBatch(new GraphicsDevice(40, 40));
+            batch.Begin();
+            untitled.Draw(batch, Manager.ViewArea, Point.Zero);
+            batch.End();
+            Assert.True(untitled.Title.Drawn, "the title follows its own label, not the close button");
         }
 
         [Fact]
@@ -197,6 +228,17 @@ namespace Tests
             Assert.Equal(0, panel.Index);
             list.up_MouseDown(list, null);
             Assert.Equal(0, panel.Index);
+
+            // Rebuilding wrapped lines on a resize keeps the user's scroll position.
+            ListBox wrapped = new ListBox("w", new Rectangle(0, 0, 200, 100), Color.Black);
+            ListPanel lines = (ListPanel)wrapped.Controls["panel00001"];
+            for (int i = 0; i < 10; i++)
+            {
+                wrapped.Add(new string('w', 60), Color.Black);
+            }
+            lines.Index = 0;
+            wrapped.Width = 190;
+            Assert.Equal(0, lines.Index);
         }
 
         [Fact]
@@ -358,6 +400,11 @@ namespace Tests
             Assert.Null(SpriteGenerator.CreateFont("", 0));
             Texture2D ellipse = SpriteGenerator.CreateEllipse(10, 6, Color.Blue);
             Assert.Equal(new[] { 11, 7 }, new[] { ellipse.Width, ellipse.Height });
+
+            // A line 6 thick fills its texture from the top row to the sixth.
+            Texture2D line = SpriteGenerator.CreateLine(20, 6, Color.Red, false);
+            System.Drawing.Bitmap pixels = (System.Drawing.Bitmap)typeof(Texture2D).GetField("Bitmap", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(line);
+            Assert.Equal(new[] { true, true }, new[] { 0, 5 }.Select(y => pixels.GetPixel(10, y).A > 0));
         }
     }
 }

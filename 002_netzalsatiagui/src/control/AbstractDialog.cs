@@ -382,9 +382,9 @@ namespace net.zalsatia.gui.control {
 		/// <param name="e">イベント引数</param>
 		protected void top_MouseLeftDown(object sender, MouseEventArgs e) {
 			// Store where the grab point sits inside the dialog, so the dialog does not jump to
-			// the cursor when the drag starts.
-			dragPos.X = e.X - X;
-			dragPos.Y = e.Y - Y;
+			// the cursor when the drag starts. The parent's offset is taken off, as the drag does.
+			dragPos.X = e.X - X - offset.X;
+			dragPos.Y = e.Y - Y - offset.Y;
 		}
 
 

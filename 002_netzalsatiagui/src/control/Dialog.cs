@@ -169,7 +169,7 @@ namespace net.zalsatia.gui.control {
 			offset.Y += Y;
 
 			// 文字を描画
-			if (lblTitle.Enable && btnClose.Visible) {
+			if (lblTitle.Enable && lblTitle.Visible) {
 				lblTitle.Draw(batch, parent, offset);
 			}
 

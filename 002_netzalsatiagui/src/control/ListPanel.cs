@@ -129,9 +129,11 @@ namespace net.zalsatia.gui.control
                     tpos = i;
                     size = 1;
                     width = fntSize.Width;
-                    // Each wrapped line checks auto scroll even when autoScroll is false, as on a
-                    // resize rebuild; doAutoScroll still obeys the field.
-                    doAutoScroll();
+                    // A resize rebuild passes false, so the user's scroll position is kept.
+                    if (autoScroll)
+                    {
+                        doAutoScroll();
+                    }
                     continue;
                 }
                 width += fntSize.Width;

@@ -60,8 +60,8 @@ namespace net.zalsatia.gui.util
             }
 
             // The upper bound is inclusive; Random.Next excludes its maximum, hence max+1, for
-            // example (1000, 10000) can return 10000.
-            return rnd.Next(min, max+1);
+            // example (1000, 10000) can return 10000. Bounds set the wrong way round are swapped.
+            return rnd.Next(Math.Min(min, max), Math.Max(min, max)+1);
         }
 
         /// <summary>
@@ -78,9 +78,8 @@ namespace net.zalsatia.gui.util
             if (!isEnable)
                 return;
 
-            // Only the Milliseconds part of the frame time is added, so frames of a second or
-            // longer are undercounted.
-            elapsedTime += gameTime.ElapsedGameTime.Milliseconds;
+            // The whole frame time is added, so a frame of a second or longer counts in full.
+            elapsedTime += (long)gameTime.ElapsedGameTime.TotalMilliseconds;
             if (elapsedTime < triggerTime)
                 return;
             // Time left over past the trigger is discarded; the next wait starts from zero.

@@ -208,8 +208,7 @@ namespace net.zalsatia.gui.util
             {
                 return null;
             }
-            Bitmap bmp = new Bitmap(size.Width, size.Height, PixelFormat.Format32bppArgb);
-
+            using (Bitmap bmp = new Bitmap(size.Width, size.Height, PixelFormat.Format32bppArgb))
             using (Graphics g = Graphics.FromImage(bmp))
             {
                 TextRenderer.DrawText(g, text, font, new Point(0, 0), color, TextFormatFlags.NoPrefix | TextFormatFlags.NoPadding);
@@ -312,7 +311,7 @@ namespace net.zalsatia.gui.util
             // The bitmap is one pixel larger than the shape in each direction, because the outline
             // drawn from 0 to width covers width + 1 pixels. For example, width 10 needs an
             // 11-pixel bitmap.
-            Bitmap bmp = new Bitmap(width + 1, height + 1, PixelFormat.Format32bppArgb);
+            using (Bitmap bmp = new Bitmap(width + 1, height + 1, PixelFormat.Format32bppArgb))
             using (Graphics g = Graphics.FromImage(bmp))
             {
                 g.DrawEllipse(pen, 0, 0, width, height);
@@ -415,7 +414,7 @@ namespace net.zalsatia.gui.util
 
             // The +1 keeps the same texture size as the outlined version, so filled and outlined
             // shapes line up.
-            Bitmap bmp = new Bitmap(width + 1, height + 1, PixelFormat.Format32bppArgb);
+            using (Bitmap bmp = new Bitmap(width + 1, height + 1, PixelFormat.Format32bppArgb))
             using (Graphics g = Graphics.FromImage(bmp))
             {
                 g.FillEllipse(brush, 0, 0, width, height);
@@ -522,7 +521,7 @@ namespace net.zalsatia.gui.util
 
             // DrawRectangle covers pixels 0 through width inclusive, so the right and bottom edges
             // need the extra pixel.
-            Bitmap bmp = new Bitmap(width + 1, height + 1, PixelFormat.Format32bppArgb);
+            using (Bitmap bmp = new Bitmap(width + 1, height + 1, PixelFormat.Format32bppArgb))
             using (Graphics g = Graphics.FromImage(bmp))
             {
                 g.DrawRectangle(pen, 0, 0, width, height);
@@ -622,7 +621,7 @@ namespace net.zalsatia.gui.util
                 throw new InvalidOperationException("初期化されていません。");
             }
 
-            Bitmap bmp = new Bitmap(width + 1, height + 1, PixelFormat.Format32bppArgb);
+            using (Bitmap bmp = new Bitmap(width + 1, height + 1, PixelFormat.Format32bppArgb))
             using (Graphics g = Graphics.FromImage(bmp))
             {
                 g.FillRectangle(brush, 0, 0, width, height);
@@ -697,11 +696,11 @@ namespace net.zalsatia.gui.util
         private static Texture2D CreateLine(Pen pen, int length, int width)
         {
             // The bitmap is length + 1 wide for the line's end pixel and width + 1 high for its
-            // thickness. The line itself is drawn along row 0.
-            Bitmap bmp = new Bitmap(length + 1, width + 1, PixelFormat.Format32bppArgb);
+            // thickness. The line is drawn along the middle row, so the pen covers rows 0 to width.
+            using (Bitmap bmp = new Bitmap(length + 1, width + 1, PixelFormat.Format32bppArgb))
             using (Graphics g = Graphics.FromImage(bmp))
             {
-                g.DrawLine(pen, 0, 0, length, 0);
+                g.DrawLine(pen, 0, width / 2f, length, width / 2f);
                 return SpriteGenerator.BmpToTexture2D(bmp);
             }
         }

@@ -35,7 +35,7 @@ namespace net.zalsatia.gui.control.extends
                 r.Height -= up;
                 r.Y += up;
             }
-            else if (parent.Bottom < r.Bottom)
+            if (parent.Bottom < r.Bottom)
                 r.Height += (parent.Bottom - r.Bottom);
 
             if (parent.Left > r.Left)
@@ -44,12 +44,12 @@ namespace net.zalsatia.gui.control.extends
                 r.Width -= left;
                 r.X += left;
             }
-            else if (parent.Right < r.Right)
+            if (parent.Right < r.Right)
                 r.Width += (parent.Right - r.Right);
 
-            // The source is cut to the clipped size from the image's top-left, so clipping on the
-            // top or left edge shifts which part of the image is shown.
-            batch.Draw(image, r, new Rectangle(0, 0, r.Width, r.Height), Color.White);
+            // The source is cut by the same amounts, so the part of the image left inside the
+            // parent area stays where it was.
+            batch.Draw(image, r, new Rectangle(r.X - irect.X - this.X - offset.X, r.Y - irect.Y - this.Y - offset.Y, r.Width, r.Height), Color.White);
         }
     }
 }
