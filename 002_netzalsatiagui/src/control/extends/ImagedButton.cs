@@ -29,6 +29,7 @@ namespace net.zalsatia.gui.control.extends
             Rectangle r = irect;
             r.X += (this.X + offset.X);
             r.Y += (this.Y + offset.Y);
+            Rectangle whole = r;
             if (parent.Top > r.Top)
             {
                 int up = parent.Top - r.Top;
@@ -47,9 +48,9 @@ namespace net.zalsatia.gui.control.extends
             if (parent.Right < r.Right)
                 r.Width += (parent.Right - r.Right);
 
-            // The source is cut by the same amounts, so the part of the image left inside the
-            // parent area stays where it was.
-            batch.Draw(image, r, new Rectangle(r.X - irect.X - this.X - offset.X, r.Y - irect.Y - this.Y - offset.Y, r.Width, r.Height), Color.White);
+            // The source is cut by the same amounts as the unclipped rectangle, so the part of the
+            // image left inside the parent area stays where it was.
+            batch.Draw(image, r, new Rectangle(r.X - whole.X, r.Y - whole.Y, r.Width, r.Height), Color.White);
         }
     }
 }
