@@ -33,7 +33,6 @@ namespace WindowsGame2.Cursors
         public Hand(CustomPhysicsSimulator simulator)
         {
             this.simulator = simulator;
-            TextureManager = TextureManager;
             body = BodyFactory.Instance
                     .CreateRectangleBody(simulator, 40, 40, 100f);
             geom = GeomFactory.Instance.CreateRectangleGeom(body, 40, 40);

@@ -194,8 +194,8 @@ namespace WindowsGame2.SaveDatas
                     // Add throws on a duplicate name, so a file with two materials of the same
                     // name fails to load.
                     simulator.Materials.Add(material.Name, new Material(material.Name, material.Mass,
-                        (float)(material.R / (float)255), (float)(material.G / (float)255),
-                        (float)(material.B / (float)255), (float)(material.A / (float)255),
+                        material.R / 255, material.G / 255,
+                        material.B / 255, material.A / 255,
                         material.Friction, material.Repellent, material.IsKiller));
                 }
             }

@@ -192,7 +192,7 @@ namespace net.zalsatia.gui.control {
 		private void setSliderPosition() {
 			float diff = panelLayout.Height - Height;
 			if (diff > 0) {
-				float amount = (float)-panelLayout.Y / diff;
+				float amount = -panelLayout.Y / diff;
 				slider.setAmount(amount);
 			} else {
 				slider.Visible = false;

@@ -152,8 +152,7 @@ namespace net.zalsatia.gui.control
                 return 0;
             }
 
-            float index = (float)listPanel.Index;
-            return index / maxIndex;
+            return listPanel.Index / maxIndex;
         }
 
         /// <summary>

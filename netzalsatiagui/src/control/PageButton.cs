@@ -28,10 +28,8 @@ namespace net.zalsatia.gui.control
 
         protected void resized(object sender, ResizeEventArgs e)
         {
-            ref Rectangle rect = ref dstRect[0];
-            // Writes through a ref so the destination kept in the array follows the control's new
-            // rectangle.
-            rect = this.rectangle;
+            // The destination kept in the array follows the control's new rectangle.
+            dstRect[0] = this.rectangle;
         }
     }
 }

@@ -124,7 +124,7 @@ namespace net.zalsatia.gui.util
             System.Drawing.Color color = System.Drawing.Color.FromArgb(argb);
             // The font can be disposed as soon as the texture is returned, because the glyphs have
             // already been copied into the texture.
-            using (Font font = new Font(familyName, (float)emSize))
+            using (Font font = new Font(familyName, emSize))
             {
                 return SpriteGenerator.CreateFont(text, font, color);
             }
@@ -151,7 +151,7 @@ namespace net.zalsatia.gui.util
             }
 
             System.Drawing.Color color = System.Drawing.Color.FromArgb(alpha, red, green, blue);
-            using (Font font = new Font(familyName, (float)emSize))
+            using (Font font = new Font(familyName, emSize))
             {
                 return SpriteGenerator.CreateFont(text, font, color);
             }
@@ -170,7 +170,7 @@ namespace net.zalsatia.gui.util
         {
             // This overload has no initialization check of its own; the check in the private
             // CreateFont that it calls throws instead.
-            using (Font font = new Font(familyName, (float)emSize))
+            using (Font font = new Font(familyName, emSize))
             {
                 return SpriteGenerator.CreateFont(text, font, ConvertColor(color));
             }
@@ -757,10 +757,7 @@ namespace net.zalsatia.gui.util
         /// <returns>System.Drawing用の色。</returns>
         private static System.Drawing.Color ConvertColor(Microsoft.Xna.Framework.Graphics.Color color)
         {
-            // Each channel is widened to int, because System.Drawing.Color.FromArgb takes int
-            // components from 0 to 255.
-            int a = color.A, r = color.R, g = color.G, b = color.B;
-            return System.Drawing.Color.FromArgb(a, r, g, b);
+            return System.Drawing.Color.FromArgb(color.A, color.R, color.G, color.B);
         }
 
         /// <summary>
