@@ -58,10 +58,8 @@ namespace WindowsGame2
 
         public void Update(Player player)
         {
-            // The literals equal SCREEN_WIDTH and SCREEN_HEIGHT at 1120 and 700, and must change
-            // with them.
             Position = -(player.Obj.Body.Position
-                - new Vector2(1120, 700) / 2);
+                - new Vector2(ScreenManager.SCREEN_WIDTH, ScreenManager.SCREEN_HEIGHT) / 2);
         }
     }
 
