@@ -21,9 +21,9 @@ namespace WindowsGame2
         /// <summary>
         /// Width and height are derived from this base size, at 1.6 times 700 = 1120 by 700.
         /// </summary>
-        static float SCREEN_CONFRICT = 700f;
-        public static int SCREEN_HEIGHT = (int)(1 * SCREEN_CONFRICT);
-        public static int SCREEN_WIDTH = (int)(1.6f * SCREEN_CONFRICT);
+        static float SCREEN_BASE_SIZE = 700f;
+        public static int SCREEN_HEIGHT = (int)(1 * SCREEN_BASE_SIZE);
+        public static int SCREEN_WIDTH = (int)(1.6f * SCREEN_BASE_SIZE);
 
         List<Screen> screenList;
         List<Screen> addScreenList;
