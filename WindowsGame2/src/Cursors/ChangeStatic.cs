@@ -28,8 +28,8 @@ namespace WindowsGame2.Cursors
             this.simulator = simulator;
             Texture = TextureManager.Driver;
 
-            // The probe body is made through the factory without the simulator, so it is not meant
-            // to take part in the simulation. It is only used as a collision probe.
+            // The probe's geometry is made without the simulator, so it never collides with
+            // anything. It is only used as a collision probe.
             body = BodyFactory.Instance.CreateRectangleBody(simulator,1, 1, 100);
 
             geom = GeomFactory.Instance.CreateRectangleGeom(body, 1, 1);
